@@ -15,7 +15,7 @@ namespace Updater
         {
             // The wait lets the exiting launcher release its file before deletion.
             Thread.Sleep(1000);
-            if (File.Exists("CyleBex.exe"))
+            if (File.Exists("CyleBex.exe") && File.Exists("Launcher_Update.exe"))
             {
                 // Deleted first because File.Move fails when the target exists.
                 File.Delete("CyleBex.exe");

@@ -9,9 +9,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Diagnostics;
 using System.Security.Cryptography;
-using SharpCompress.Archive;
+using MilaVik.Properties;
+using SharpCompress.Archives;
 using SharpCompress.Common;
-using SharpCompress.Reader;
+using SharpCompress.Readers;
 
 namespace MilaVik
 {
@@ -20,8 +21,8 @@ namespace MilaVik
     /// </summary>
     public partial class MainWindow : Window
     {
-        private string versionAddress = "http://203.0.113.10/patches/version.txt";
-        private string patchAddress = "http://203.0.113.10/patches/data/";
+        private string versionAddress = "http://" + Settings.Default.Server + "/patches/version.txt";
+        private string patchAddress = "http://" + Settings.Default.Server + "/patches/data/";
 
         private string localPath = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\";
 
@@ -181,7 +182,7 @@ namespace MilaVik
 
         private void registerBtn_Click(object sender, RoutedEventArgs e)
         {
-            Process.Start("http://203.0.113.10/register/");
+            Process.Start("http://" + Settings.Default.Server + "/register/");
         }
 
         private void remindBtn_Click(object sender, RoutedEventArgs e)
@@ -205,7 +206,7 @@ namespace MilaVik
             string password = passwordTxt.Password.Trim();
 
             WebClient wClient = new WebClient();
-            string result = wClient.DownloadString("http://203.0.113.10/patches/login.php?username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password));
+            string result = wClient.DownloadString("http://" + Settings.Default.Server + "/patches/login.php?username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password));
             string[] xams = result.Split('#');
 
             if (xams[0] != "success")
@@ -221,7 +222,7 @@ namespace MilaVik
                 }
                 else
                 {
-                    ProcessStartInfo angular = new ProcessStartInfo(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\Adonis.exe", String.Format("-osk_server 203.0.113.10 -osk_token {0} -osk_store http://203.0.113.10/store/", xams[1])) { UseShellExecute = false };
+                    ProcessStartInfo angular = new ProcessStartInfo(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\Adonis.exe", String.Format("-osk_server {1} -osk_token {0} -osk_store http://{1}/store/", xams[1], Settings.Default.Server)) { UseShellExecute = false };
                     Process adonis = new Process() { StartInfo = angular };
                     adonis.Start();
                     App.Current.Shutdown();
@@ -243,10 +244,10 @@ namespace MilaVik
                     }
 
                     // Show Files On Screen
-                    statusLbl.Dispatcher.BeginInvoke(new Action(() => statusLbl.Content = "Applying: " + entry.FilePath));
+                    statusLbl.Dispatcher.BeginInvoke(new Action(() => statusLbl.Content = "Applying: " + entry.Key));
 
                     // Write file to directory 
-                    entry.WriteToDirectory(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), ExtractOptions.ExtractFullPath | ExtractOptions.Overwrite);
+                    entry.WriteToDirectory(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), new ExtractionOptions { ExtractFullPath = true, Overwrite = true });
                 }
             }
         }

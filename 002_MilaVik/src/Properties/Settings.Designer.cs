@@ -13,5 +13,16 @@ namespace MilaVik.Properties
                 return defaultInstance;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("203.0.113.10")]
+        public string Server
+        {
+            get
+            {
+                return ((string)(this["Server"]));
+            }
+        }
     }
 }
