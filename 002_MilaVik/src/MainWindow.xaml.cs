@@ -59,7 +59,7 @@ namespace MilaVik
 
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            statusLbl.Dispatcher.BeginInvoke(new Action(() => statusLbl.Content = "Patch check completed"));
+            statusLbl.Dispatcher.BeginInvoke(new Action(() => statusLbl.Content = e.Error == null ? "Patch check completed" : "Patch check failed"));
             Patch.LauncherUpdate();
             signInBtn.IsEnabled = true;
             flowLbl.Dispatcher.BeginInvoke(new Action(() => flowLbl.Visibility = Visibility.Hidden));
@@ -110,8 +110,7 @@ namespace MilaVik
                 webRequest.Close(); // close the connection
                 long maxFileByte = webRequest.ContentLength; 
                 long readByte = 0;
-                var streamRead = webClient.OpenRead(uri);
-
+                using (var streamRead = webClient.OpenRead(uri))
                 using (var streamWrite = new FileStream(updatePath, FileMode.Create, FileAccess.Write, FileShare.None))
                 {
                     int bytesSize = 0;
@@ -126,19 +125,17 @@ namespace MilaVik
                     }
                 }
 
-                // Close stream read
-                streamRead.Close();
+                // UnRar
+                UnRar(updatePath);
+                RemoveRar(updatePath);
 
                 // Update version in regedit
                 updateVersion(version());
-
-                // UnRar
-                UnRar(checkPatch);
-                RemoveRar(checkPatch);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
+                throw;
             }
         }
 
