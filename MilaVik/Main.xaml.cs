@@ -84,21 +84,21 @@ namespace MilaVik
         {
             MD5 md5 = MD5.Create();
             Byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(Information));
-            StringBuilder Cost = new StringBuilder();
+            StringBuilder hex = new StringBuilder();
             for (int i = 0; i < hash.Length; i++)
             {
-                Cost.Append(hash[i].ToString("x2"));
+                hex.Append(hash[i].ToString("x2"));
             }
 
-            return Cost.ToString();
+            return hex.ToString();
         }
 
         public void downloadUpdate(int downloadPatch)
         {
-            string checkPatch = GetPatch(downloadPatch);
+            string patchName = GetPatch(downloadPatch);
 
-            string Url = patchAddress + checkPatch;
-            string updatePath = localPath + checkPatch;
+            string Url = patchAddress + patchName;
+            string updatePath = localPath + patchName;
             try
             {
                 var uri = new Uri(Url);
@@ -106,9 +106,9 @@ namespace MilaVik
 
                 string downloadingFile = Path.GetFileName(uri.LocalPath);
 
-                var webRequest = (HttpWebResponse)System.Net.WebRequest.Create(uri).GetResponse();
-                webRequest.Close(); // close the connection
-                long maxFileByte = webRequest.ContentLength; 
+                var webResponse = (HttpWebResponse)System.Net.WebRequest.Create(uri).GetResponse();
+                webResponse.Close(); // close the connection
+                long maxFileByte = webResponse.ContentLength; 
                 long readByte = 0;
                 using (var streamRead = webClient.OpenRead(uri))
                 using (var streamWrite = new FileStream(updatePath, FileMode.Create, FileAccess.Write, FileShare.None))
@@ -204,11 +204,11 @@ namespace MilaVik
 
             WebClient wClient = new WebClient();
             string result = wClient.DownloadString("http://" + Settings.Default.Server + "/patches/login.php?username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password));
-            string[] xams = result.Split('#');
+            string[] parts = result.Split('#');
 
-            if (xams[0] != "success")
+            if (parts[0] != "success")
             {
-                MessageBox.Show(xams[0]);
+                MessageBox.Show(parts[0]);
             }
             else
             {
@@ -219,8 +219,8 @@ namespace MilaVik
                 }
                 else
                 {
-                    ProcessStartInfo angular = new ProcessStartInfo(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\Adonis.exe", String.Format("-osk_server {1} -osk_token {0} -osk_store http://{1}/store/", xams[1], Settings.Default.Server)) { UseShellExecute = false };
-                    Process adonis = new Process() { StartInfo = angular };
+                    ProcessStartInfo startInfo = new ProcessStartInfo(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\Adonis.exe", String.Format("-osk_server {1} -osk_token {0} -osk_store http://{1}/store/", parts[1], Settings.Default.Server)) { UseShellExecute = false };
+                    Process adonis = new Process() { StartInfo = startInfo };
                     adonis.Start();
                     App.Current.Shutdown();
                 }
