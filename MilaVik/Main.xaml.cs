@@ -104,9 +104,7 @@ namespace MilaVik
                 var uri = new Uri(Url);
                 var webClient = new WebClient();
 
-                string downloadingFile = Path.GetFileName(uri.LocalPath);
-
-                var webResponse = (HttpWebResponse)System.Net.WebRequest.Create(uri).GetResponse();
+                var webResponse = WebRequest.Create(uri).GetResponse();
                 webResponse.Close(); // close the connection
                 long maxFileByte = webResponse.ContentLength; 
                 long readByte = 0;
@@ -212,14 +210,14 @@ namespace MilaVik
             }
             else
             {
-                if (!File.Exists(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\Adonis.exe"))
+                if (!File.Exists(localPath + "Adonis.exe"))
                 {
                     MessageBox.Show("Cannot find the file specified.");
                     App.Current.Shutdown();
                 }
                 else
                 {
-                    ProcessStartInfo startInfo = new ProcessStartInfo(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\Adonis.exe", String.Format("-osk_server {1} -osk_token {0} -osk_store http://{1}/store/", parts[1], Settings.Default.Server)) { UseShellExecute = false };
+                    ProcessStartInfo startInfo = new ProcessStartInfo(localPath + "Adonis.exe", String.Format("-osk_server {1} -osk_token {0} -osk_store http://{1}/store/", parts[1], Settings.Default.Server)) { UseShellExecute = false };
                     Process adonis = new Process() { StartInfo = startInfo };
                     adonis.Start();
                     App.Current.Shutdown();
@@ -273,7 +271,7 @@ namespace MilaVik
 
         private int version()
         {
-            return Convert.ToInt32(Regedit.Read());
+            return Regedit.Read();
         }
 
         private void Window_Initialized(object sender, EventArgs e)
