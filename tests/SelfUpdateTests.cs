@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Threading;
 using Xunit;
 
-public class JobTests
+public class SelfUpdateTests
 {
     static readonly string Built = System.AppDomain.CurrentDomain.BaseDirectory;
 
